@@ -91,6 +91,7 @@ public class GageScript : MonoBehaviour {
 
 	public void ResetGage(){
 		Count = 0;
+		UpGage = 0;
 		for(int a = 0; a < 360; a++){
 				GageControll[a].SetActive(false);
 		}
@@ -109,6 +110,7 @@ public class GageScript : MonoBehaviour {
 			PlayerStatus.SlowButton = false;
 			PlayerStatus.SlowMode = true;
 			PlayerStatus.NowGage = 0;
+			UpGage = 0;
 			Time.timeScale = 0.2f;
 			SlowObj.SetActive(true);
 		}
