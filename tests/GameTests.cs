@@ -270,10 +270,12 @@ public class GameTests {
 
 	[Fact]
 	public void ANewBestIsSavedAndReportedAndTheResultButtonsWork() {
-		PlayerPrefs.SetInt(GameTable.GameDateNew, 100);
-		Finish("Start", 5);
+		PlayerPrefs.SetInt(GameTable.GameDateNew, 0);
+		PlayerPrefs.SetInt(GameTable.CrimaxDateNew, 100);
+		Finish("NightMare", 5);
 		Assert.Equal("GameResultEn", Application.loadedLevelName);
-		Assert.Equal(500, PlayerPrefs.GetInt(GameTable.GameDateNew));
+		Assert.Equal(500, PlayerPrefs.GetInt(GameTable.CrimaxDateNew));
+		Assert.Equal(0, PlayerPrefs.GetInt(GameTable.GameDateNew));
 		Assert.NotNull(GameObject.Find("NewRecord"));
 		Assert.Equal("500", Text("BestScore"));
 		Assert.Equal("500", Text("NowScore"));
@@ -283,22 +285,23 @@ public class GameTests {
 		Assert.Contains("GameFeat: shows", said.ToString());
 		Run("tap TitleButton", "tap Ranking");
 		Assert.Equal("GameTitleEn", Application.loadedLevelName);
-		Assert.Contains("YOUR_LEADERBOARD_ID_NORMAL: 500", said.ToString());
+		Assert.Contains("YOUR_LEADERBOARD_ID_HARD: 500", said.ToString());
 	}
 
 	[Fact]
-	public void ALowerTotalKeepsThatModesBest() {
+	public void EachModeKeepsItsOwnBest() {
 		PlayerPrefs.SetInt(GameTable.GameDateNew, 0);
 		PlayerPrefs.SetInt(GameTable.CrimaxDateNew, 100000);
 		Finish("NightMare", 5, SystemLanguage.Japanese);
 		Assert.Equal("GameResult", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("NewRecord"));
 		Assert.Equal("100000", Text("BestScore"));
-		Assert.Equal(100000, PlayerPrefs.GetInt(GameTable.CrimaxDateNew));
-		Assert.Equal(0, PlayerPrefs.GetInt(GameTable.GameDateNew));
 		Run("tap TwitterButton", "tap ReturnButton");
 		Assert.Contains("邪王真眼は最強にて500魔力を出力しました。", said.ToString());
 		Assert.Equal("GameMain", Application.loadedLevelName);
+		Finish("Start", 3);
+		Assert.Equal(300, PlayerPrefs.GetInt(GameTable.GameDateNew));
+		Assert.Equal(100000, PlayerPrefs.GetInt(GameTable.CrimaxDateNew));
 	}
 
 	[Fact]
@@ -350,13 +353,13 @@ public class GameTests {
 		Play("NightMare");
 		PlayerBox().enabled = false;
 		var shots = new List<Object>();
-		for (int i = 0; i < 900; i++) {
+		for (int i = 0; i < 1800; i++) {
 			Host.Frame();
 			shots.AddRange(Object.FindObjectsOfType(typeof(AttackSAcript)).Except(shots));
 		}
 		var lane = typeof(AttackSAcript).GetField("attackPoint", BindingFlags.NonPublic | BindingFlags.Instance);
 		var lanes = shots.Select(s => (int)lane.GetValue(s)).ToList();
-		Assert.True(lanes.Count >= 14);
+		Assert.True(lanes.Count >= 30);
 		Assert.All(lanes, l => Assert.InRange(l, 0, 6));
 		for (int i = 1; i < lanes.Count; i++) Assert.NotEqual(lanes[i - 1], lanes[i]);
 	}
