@@ -84,7 +84,6 @@ namespace UnityEngine {
 			Host.all.Add(this);
 		}
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) {
 			if (value == self) return;

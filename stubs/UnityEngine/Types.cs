@@ -61,15 +61,14 @@ namespace UnityEngine {
 
 	/// <summary>An orthographic camera looking along z onto a 480 x 800 pixel screen.</summary>
 	public class Camera : Behaviour {
-		const float Width = 480, Height = 800;
-		public float orthographicSize = 5;
+		const float Width = 480, Height = 800, Size = 5;
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 		public Ray ScreenPointToRay(Vector3 point) {
-			float k = orthographicSize * 2 / Height;
+			float k = Size * 2 / Height;
 			return new Ray { origin = transform.position + new Vector3((point.x - Width / 2) * k, (point.y - Height / 2) * k, 0) };
 		}
 		public Vector3 WorldToScreenPoint(Vector3 point) {
-			float k = Height / 2 / orthographicSize;
+			float k = Height / 2 / Size;
 			var d = point - transform.position;
 			return new Vector3(Width / 2 + d.x * k, Height / 2 + d.y * k, 0);
 		}
@@ -136,11 +135,11 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Plays for its duration from when its object starts.</summary>
+	/// <summary>Plays for a second from when its object starts.</summary>
 	public class ParticleSystem : MonoBehaviour {
-		public float duration = 1;
+		const float Duration = 1;
 		float played;
-		public bool isPlaying { get { return played < duration; } }
+		public bool isPlaying { get { return played < Duration; } }
 		void Update() { played += Time.deltaTime; }
 	}
 
