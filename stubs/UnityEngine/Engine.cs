@@ -144,8 +144,9 @@ namespace UnityEngine {
 			Frame();
 		}
 
+		/// <summary>The app goes to the background.</summary>
 		public static void Leave() {
-			foreach (var g in all.ToList()) Send(g, "OnApplicationPause", true);
+			foreach (var m in FindLive()) Call(m, "OnApplicationPause", true);
 		}
 
 		/// <summary>One frame at 60 a second: Start, Update, coroutines, overlaps, then destroys and level loads.</summary>
