@@ -195,7 +195,8 @@ namespace UnityEngine {
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
 					if (boxes[i].Overlaps(boxes[j])) now.Add(new KeyValuePair<Collider, Collider>(boxes[i], boxes[j]));
-			foreach (var p in now.Where(p => !touching.Contains(p) && !touching.Contains(new KeyValuePair<Collider, Collider>(p.Value, p.Key)))) {
+			// Objects keep their place in the list, so a pair always comes in the same order.
+			foreach (var p in now.Except(touching)) {
 				if (p.Key.isTrigger || p.Value.isTrigger) {
 					Send(p.Key.gameObject, "OnTriggerEnter", p.Value);
 					Send(p.Value.gameObject, "OnTriggerEnter", p.Key);
@@ -204,8 +205,7 @@ namespace UnityEngine {
 					Send(p.Value.gameObject, "OnCollisionEnter", new Collision { gameObject = p.Key.gameObject });
 				}
 			}
-			foreach (var p in touching.Where(p => !p.Key.dead && !p.Value.dead && (p.Key.isTrigger || p.Value.isTrigger)
-					&& !now.Contains(p) && !now.Contains(new KeyValuePair<Collider, Collider>(p.Value, p.Key)))) {
+			foreach (var p in touching.Except(now).Where(p => !p.Key.dead && !p.Value.dead && (p.Key.isTrigger || p.Value.isTrigger))) {
 				Send(p.Key.gameObject, "OnTriggerExit", p.Value);
 				Send(p.Value.gameObject, "OnTriggerExit", p.Key);
 			}
