@@ -28,6 +28,7 @@ public class AttackSAcript : MonoBehaviour {
 			speed = 4 + PlayerStatus.score/10 * 1;
 			// In climax mode two projectiles in a row never share a lane; the loop rerolls until
 			// the lane differs from the last one.
+			attackPoint = num;
 			while(num == attackPoint){
 				attackPoint = Random.Range(0,7);
 			}
@@ -112,8 +113,8 @@ public class AttackSAcript : MonoBehaviour {
 				EndFlg = false;
 				break;
 			case 6:
-				Alert.transform.position = new Vector3(2f,-1,0);
-				transform.position = new Vector3(10,-1,0);
+				Alert.transform.position = new Vector3(2f,-3,0);
+				transform.position = new Vector3(10,-3,0);
 				movePoint = new Vector2(-speed,0);
 				EndFlg = false;
 				break;

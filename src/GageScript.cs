@@ -47,7 +47,7 @@ public class GageScript : MonoBehaviour {
 		if(PlayerStatus.CountGageFlg && !PlayerStatus.SlowButton){
 			PlayerStatus.CountGageFlg = false;
 			// A full gauge lights every segment at once and turns the slow button on.
-			if(PlayerStatus.NowGage > MaxGage){
+			if(PlayerStatus.NowGage >= MaxGage){
 				PlayerStatus.NowGage = MaxGage;
 
 				PlayerStatus.SlowButton = true;

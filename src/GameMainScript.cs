@@ -246,7 +246,7 @@ public class GameMainScript : MonoBehaviour {
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
 
-		if(PlayerStatus.GameOverFlg){
+		if(PlayerStatus.GameOverFlg || !pauseStatus){
 			return;
 		}
 		

@@ -177,10 +177,10 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void TheGaugeIsFullPastFivePointsInClimaxAndTenOtherwise() {
+	public void TheGaugeIsFullAtFivePointsInClimaxAndTenOtherwise() {
 		foreach (var mode in new[] { "Start", "NightMare" }) {
 			Play(mode);
-			for (int i = 0; i < (mode == "Start" ? 10 : 5); i++) {
+			for (int i = 1; i < (mode == "Start" ? 10 : 5); i++) {
 				PlayerStatus.ScorePluce();
 				Host.Frame();
 			}
@@ -362,5 +362,7 @@ public class GameTests {
 		Assert.True(lanes.Count >= 30);
 		Assert.All(lanes, l => Assert.InRange(l, 0, 6));
 		for (int i = 1; i < lanes.Count; i++) Assert.NotEqual(lanes[i - 1], lanes[i]);
+		// Lane 0 does not come back every other time.
+		Assert.Contains(lanes.Zip(lanes.Skip(1)), pair => pair.First != 0 && pair.Second != 0);
 	}
 }
