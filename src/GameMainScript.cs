@@ -93,6 +93,7 @@ public class GameMainScript : MonoBehaviour {
 						}else if(hit.transform.name == "Return"){
 							SoundManager.Instance.PlaySE(0);
 							iTween.Stop();
+							Time.timeScale = 1;
 							Handheld.StartActivityIndicator();
 							if(PlayerStatus.DeviceLangage == "Japanese"){
 								Application.LoadLevel("GameMain");
@@ -102,6 +103,7 @@ public class GameMainScript : MonoBehaviour {
 						}else if(hit.transform.name == "Title"){
 							SoundManager.Instance.PlaySE(0);
 							iTween.Stop();
+							Time.timeScale = 1;
 							Handheld.StartActivityIndicator();
 							if(PlayerStatus.DeviceLangage == "Japanese"){
 								Application.LoadLevel("GameTitle");

@@ -174,6 +174,10 @@ public class GameTests {
 		// Once drained, the gauge shows only the points scored since.
 		Run("wait 0.2");
 		Assert.True(Count("GageSegment(Clone)") <= (int)(PlayerStatus.NowGage / gage.MaxGage * 360));
+		// Leaving slow motion through the pause menu starts the next game at full speed.
+		Assert.True(WaitFor(() => PlayerStatus.SlowButton, 40));
+		Run("tap SlowButton", "tap PauseButton", "tap Return", "wait 0.1");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
