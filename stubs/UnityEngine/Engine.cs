@@ -21,7 +21,6 @@ namespace UnityEngine {
 			var o = (GameObject)original;
 			var c = new GameObject(o.name + "(Clone)") { tag = o.tag };
 			c.transform.position = o.transform.position;
-			c.transform.rotation = o.transform.rotation;
 			foreach (var k in o.parts.Where(k => !(k is Transform))) {
 				var n = (Component)k.MemberwiseClone();
 				n.gameObject = c;
@@ -107,8 +106,7 @@ namespace UnityEngine {
 	public class Transform : Component {
 		Transform up;
 		public Vector3 localPosition;
-		public Quaternion rotation;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
+		public Quaternion rotation, localRotation;
 		public Vector3 position {
 			get { return up == null ? localPosition : up.position + localPosition; }
 			set { localPosition = up == null ? value : value - up.position; }

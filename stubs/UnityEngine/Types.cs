@@ -23,10 +23,9 @@ namespace UnityEngine {
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	}
 
-	/// <summary>Rotations are only kept, never applied.</summary>
+	/// <summary>Nothing is drawn, so rotations are neither kept nor applied.</summary>
 	public struct Quaternion {
-		public Vector3 eulerAngles;
-		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
+		public static Quaternion Euler(float x, float y, float z) { return new Quaternion(); }
 	}
 
 	public struct Color {
