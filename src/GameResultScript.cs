@@ -68,9 +68,9 @@ public class GameResultScript : MonoBehaviour {
 				
 					Application.CaptureScreenshot("image.png");
 					if(PlayerStatus.DeviceLangage == "Japanese") {
-						SocialConector.PostMessage(SocialConector.ServiceType.TWITTER, "邪王真眼は最強にて" + PlayerStatus.SocreTotal + "魔力を出力しました。", "https://play.google.com/store/apps/details?id=jp.lorrono.chuuni&hl=ja",imagePath);
+						SocialConnector.PostMessage(SocialConnector.ServiceType.TWITTER, "邪王真眼は最強にて" + PlayerStatus.SocreTotal + "魔力を出力しました。", "https://play.google.com/store/apps/details?id=jp.lorrono.chuuni&hl=ja",imagePath);
 					} else {
-						SocialConector.PostMessage(SocialConector.ServiceType.TWITTER, PlayerStatus.SocreTotal.ToString() + "scores were recorded by the [JaouShingan]", "https://play.google.com/store/apps/details?id=jp.lorrono.chuuni&hl=ja",imagePath);
+						SocialConnector.PostMessage(SocialConnector.ServiceType.TWITTER, PlayerStatus.SocreTotal.ToString() + "scores were recorded by the [JaouShingan]", "https://play.google.com/store/apps/details?id=jp.lorrono.chuuni&hl=ja",imagePath);
 					}
 				}
 			}

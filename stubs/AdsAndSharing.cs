@@ -26,7 +26,7 @@ public class AidManager {
 	public void callAid() { Debug.Log("Aid: shows a full-screen ad"); }
 }
 
-public class SocialConector {
+public class SocialConnector {
 	public enum ServiceType { TWITTER }
 	public static void PostMessage(ServiceType service, string text, string url, string imagePath) {
 		Debug.Log("post to " + service + ": " + text + " " + url + " with image " + imagePath);
