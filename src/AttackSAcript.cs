@@ -19,7 +19,7 @@ public class AttackSAcript : MonoBehaviour {
 	/// <summary>
 	/// Static, so it is shared by every projectile and holds the last lane used in climax mode.
 	/// </summary>
-	static int num;
+	static int lastAttackPoint;
 
 	void Start () {
 		if(PlayerStatus.CrimaxFlg){
@@ -28,11 +28,11 @@ public class AttackSAcript : MonoBehaviour {
 			speed = 4 + PlayerStatus.score/10 * 1;
 			// In climax mode two projectiles in a row never share a lane; the loop rerolls until
 			// the lane differs from the last one.
-			attackPoint = num;
-			while(num == attackPoint){
+			attackPoint = lastAttackPoint;
+			while(lastAttackPoint == attackPoint){
 				attackPoint = Random.Range(0,7);
 			}
-			num = attackPoint;
+			lastAttackPoint = attackPoint;
 		}else{
 			speed = 4 + PlayerStatus.score/10 * 1;
 			attackPoint = Random.Range(0,5);
