@@ -78,9 +78,8 @@ public class SceneController : MonoBehaviour
         // as long.
         for (int i = 0; i < GameTable.LocalGameScore.Length; i++)
         {
-            var score = 0;
             // A score never saved on the device is reported as 0.
-            score = PlayerPrefs.GetInt(GameTable.LocalGameScore[i], 0);
+            var score = PlayerPrefs.GetInt(GameTable.LocalGameScore[i], 0);
             UnityEngine.Social.ReportScore(score, GameTable.RankingId[i], success => {
                 
             });
@@ -89,9 +88,8 @@ public class SceneController : MonoBehaviour
 
     public void sendScore(int id)
     {
-        var score = 0;
         // id must be a valid index into both tables.
-        score = PlayerPrefs.GetInt(GameTable.LocalGameScore[id], 0);
+        var score = PlayerPrefs.GetInt(GameTable.LocalGameScore[id], 0);
         UnityEngine.Social.ReportScore(score, GameTable.RankingId[id], success => {
 
         });
